@@ -72,10 +72,10 @@ public static class Levels {
 	public static TileScript Tile(string name, TileScript.TileType type, float x, float z) {
 		GameObject g = Make(name, null, new Vector3(x, 0, z));
 		g.layer = 8;
-		g.transform.eulerAngles = new Vector3(270, 0, 0);
 		g.AddComponent<Collider>();
 		if (type == TileScript.TileType.Switch || type == TileScript.TileType.Lever)
 			Make("Switch", g, new Vector3(0, 0, 0.36f));
+		g.transform.eulerAngles = new Vector3(270, 0, 0);
 		TileScript tile = g.AddComponent<TileScript>();
 		tile.tileType = type;
 		return tile;
@@ -130,7 +130,11 @@ public static class Levels {
 		Tile("AnkhSwitch", TileScript.TileType.Switch, 0, 4).ankhTile = true;
 		Make("Ankh", null, new Vector3(0, 1, 4)).tag = "Goal";
 		Tile("Tile", TileScript.TileType.Solid, 0, 5);
-		GameObject lift = Make("Lift", null, new Vector3(0, 0, 6));
+		Lift(6);
+	}
+
+	public static void Lift(float z) {
+		GameObject lift = Make("Lift", null, new Vector3(0, 0, z));
 		lift.layer = 8;
 		lift.AddComponent<Collider>();
 		lift.AddComponent<Lift>();
