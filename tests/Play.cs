@@ -72,7 +72,7 @@ static class Play {
 		return Levels.Tile("Tile", type, 0, z);
 	}
 
-	// An inactive prefab with T, or an object at position and facing yaw with T and children.
+	// An object with T at position, facing yaw, with children that hold an Animation.
 	public static T Make<T>(string name, Vector3 position, float yaw = 0, params string[] children) where T : Component, new() {
 		GameObject g = Levels.Make(name, null, position);
 		g.transform.eulerAngles = new Vector3(0, yaw, 0);
@@ -82,6 +82,7 @@ static class Play {
 		return g.AddComponent<T>();
 	}
 
+	// An inactive one, to instantiate.
 	public static GameObject Prefab<T>(params string[] children) where T : Component, new() {
 		GameObject g = Make<T>(typeof(T).Name, Vector3.zero, 0, children).gameObject;
 		g.SetActive(false);
