@@ -40,14 +40,14 @@ public static class Levels {
 		return button;
 	}
 
-	// The title with Play, the difficulties and the levels 01 to 15, each with a lock; a
+	// The title with Play, Back, the difficulties and the levels 01 to 15, each with a lock; a
 	// difficulty's lock stands in front of its button, a level's lock only shows.
 	static void FrontEnd() {
 		MainCamera(true, new Vector3(0, 0, -10)).AddComponent<TitleCamera>();
 		Make("Ankh", null, new Vector3(0, 4, 0)).AddComponent<TitleSpin>();
 		GameObject menu = Make("Title", null, Vector3.zero);
 		menu.AddComponent<AudioSource>();
-		Make("Back", menu, Vector3.forward);
+		Button("Back", menu, -6, -4);
 		Title title = menu.AddComponent<Title>();
 		title.clickSound = new AudioClip();
 		title.titleObject = Make("TitleScreen", menu, Vector3.zero);

@@ -28,7 +28,7 @@ public class Dart : MonoBehaviour {
 			// Within 0.4 units it kills the player and is removed.
 			if(Vector3.Distance(playerTransform.position, myTransform.position) < 0.4f) {
 				if(hitSound)
-					audio.PlayOneShot(hitSound);
+					AudioSource.PlayClipAtPoint(hitSound, myTransform.position);
 				Player.dead = true;
 				Destroy(gameObject);
 			}

@@ -173,8 +173,10 @@ public class Title : MonoBehaviour {
 			// 2.
 			if (i < PlayerPrefs.GetInt(difficultySelected)){
 				levelLocks[i].SetActive(false);
+				levelCollider[i].enabled = true;
 			}
 			else {
+				levelLocks[i].SetActive(true);
 				levelCollider[i].enabled = false;
 			}
 		}

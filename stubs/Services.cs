@@ -90,6 +90,13 @@ namespace UnityEngine {
 		public void PlayOneShot(AudioClip clip) {
 			lastPlayed = clip;
 		}
+
+		// Plays the clip from a new object at the point, so the sound outlasts its caller.
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) {
+			GameObject source = new GameObject("One shot audio");
+			source.transform.position = position;
+			source.AddComponent<AudioSource>().PlayOneShot(clip);
+		}
 	}
 
 	public static class AudioListener {

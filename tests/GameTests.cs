@@ -51,6 +51,14 @@ public class GameTests {
 		Assert.Equal("37%", GUI.labels.Single().Value);
 		Play.Click("Easy");
 		Assert.Equal(new[] { true, true, true, false }, Open(Menu().levelLocks).Take(4));
+		Play.Click("Back");
+		Play.Click("Tutorial");
+		Assert.All(Open(Menu().levelLocks), Assert.True);
+		Assert.All(Menu().levelCollider, c => Assert.True(c.enabled));
+		Play.Click("Back");
+		Play.Click("Easy");
+		Assert.Equal(new[] { true, true, true, false }, Open(Menu().levelLocks).Take(4));
+		Assert.False(Menu().levelCollider[3].enabled);
 	}
 
 	[Fact]
