@@ -36,7 +36,7 @@ public class Player : MonoBehaviour {
 	private Joystick control;
 	private Joystick button;
 	private Joystick leverButton;
-	private TileScript oldTileScipt;
+	private TileScript oldTileScript;
 	private TileScript newTileScript;
 	
 	// Use this for initialization
@@ -252,13 +252,13 @@ public class Player : MonoBehaviour {
 			
 			// StepOff is skipped when the old tile is also the newest, so standing still does not
 			// make a Fall tile drop.
-			if (oldTileScipt){
-				if (oldTileScipt != newTileScript){
-					oldTileScipt.StepOff();
+			if (oldTileScript){
+				if (oldTileScript != newTileScript){
+					oldTileScript.StepOff();
 				}
-				oldTileScipt = null;
+				oldTileScript = null;
 			}
-			if (newTileScript) oldTileScipt = newTileScript;
+			if (newTileScript) oldTileScript = newTileScript;
 				
 			newTileScript = rayHit.transform.gameObject.GetComponent<TileScript>();
 			if (newTileScript){
