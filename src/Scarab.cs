@@ -29,7 +29,7 @@ public class Scarab : MonoBehaviour {
 		}
 		else if (turnWait > 0f){
 			turnWait -= Time.deltaTime;
-			myTransform.Rotate(Vector3.up * 100f * Time.deltaTime * (float) dir);
+			myTransform.Rotate(Vector3.up * 100f * Time.deltaTime * dir);
 		}
 		else if (Physics.Raycast(myTransform.position + myTransform.forward * .6f, -Vector3.up, 2f, layerMask)){
 			myTransform.Translate(Vector3.forward * Time.deltaTime);

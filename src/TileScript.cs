@@ -53,7 +53,7 @@ public class TileScript : MonoBehaviour {
 				if (gameObject.name != "TileStart"){
 					// Random quarter turns vary how tiles look; the start tile keeps its placed
 					// facing.
-					myTransform.Rotate(Vector3.up * (float) Random.Range(0,4) * 90, Space.World);
+					myTransform.Rotate(Vector3.up * Random.Range(0,4) * 90, Space.World);
 				}
 				break;
 			case TileType.Fade:
@@ -87,7 +87,7 @@ public class TileScript : MonoBehaviour {
 				break;
 			case TileType.Lever:
 				switchTransform = transform.Find("Switch");
-				switchTransform.Rotate(-Vector3.up * (float) dir * 30);
+				switchTransform.Rotate(-Vector3.up * dir * 30);
 				break;
 			
 		}
