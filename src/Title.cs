@@ -187,7 +187,7 @@ public class Title : MonoBehaviour {
 	void OnGUI () {
 		
 		// GUI is laid out for 960x640 and scaled to the screen.
-		GUI.matrix = Matrix4x4.TRS (new Vector3 (0, 0, 0), Quaternion.identity, new Vector3 (Screen.width / 960f, Screen.height / 640f, 1));
+		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (Screen.width / 960f, Screen.height / 640f, 1));
 		if (titleObject.activeSelf)
 			return;
 		
